@@ -10,7 +10,7 @@ namespace MelteDex
 {
     public partial class Detailed_2 : Page
     {
-        private string url = "http://203.0.113.51/sellertool/prices/";
+        private string url = Environment.GetEnvironmentVariable("MELTEDEX_PRICES_URL") ?? "http://203.0.113.51/sellertool/prices/";
         private string userpass = "<username>:<password>";
 
         System.Net.Http.HttpClient client;

@@ -14,7 +14,7 @@ namespace MelteDex
     public sealed partial class Summary : Page
     {
         private HttpClient client;
-        private string url = "http://203.0.113.10/sellertool/applications";
+        private string url = Environment.GetEnvironmentVariable("MELTEDEX_APPLICATIONS_URL") ?? "http://203.0.113.10/sellertool/applications";
         private string userpass = "USERNAME:PASSWORD";
         private DataSummary data;
         
