@@ -108,7 +108,7 @@ namespace Windows.UI.Xaml
         /// <summary>
         /// The page's type, the window's state, each visible control and the open dialog.
         /// </summary>
-        public static string Screen()
+        private static string Screen()
         {
             var frame = Window.Current.Content as Frame;
             var screen = new StringBuilder(frame?.Content?.GetType().FullName + " [window " + (Window.Current.Visible ? "active" : "not active")
