@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MelteDex;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Xunit;
