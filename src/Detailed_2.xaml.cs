@@ -10,8 +10,8 @@ namespace MelteDex
 {
     public partial class Detailed_2 : Page
     {
-        private string url = Environment.GetEnvironmentVariable("MELTEDEX_PRICES_URL") ?? "http://203.0.113.51/sellertool/prices/";
-        private string userpass = "<username>:<password>";
+        private string url = Environment.GetEnvironmentVariable("MELTEDEX_PRICES_URL") ?? "https://203.0.113.51/sellertool/prices/";
+        private string userpass = Environment.GetEnvironmentVariable("MELTEDEX_PRICES_USERPASS") ?? "<username>:<password>";
 
         System.Net.Http.HttpClient client;
         HomeInsuranceResponseData responseData;
@@ -128,7 +128,7 @@ namespace MelteDex
         {
             int checking = 0;
 
-            var regex = new System.Text.RegularExpressions.Regex(@"[0-9]+");
+            var regex = new System.Text.RegularExpressions.Regex(@"^[0-9]+$");
             if (regex.Match(data.postalCode).Success)
                 checking++;
             if (regex.Match(data.buildYear).Success)
@@ -159,15 +159,24 @@ namespace MelteDex
             var reader = new System.IO.StreamReader(noteStream);
             string noteString = reader.ReadToEnd();
             client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-            HttpResponseMessage response = await client.PostAsync(url, new StringContent(noteString, Encoding.UTF8, "application/json"));
+            try
+            {
+                HttpResponseMessage response = await client.PostAsync(url, new StringContent(noteString, Encoding.UTF8, "application/json"));
+                response.EnsureSuccessStatusCode();
 
-
-            var stream = await response.Content.ReadAsStreamAsync();
-            var serializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(HomeInsuranceResponseData));
-            this.responseData = (HomeInsuranceResponseData)serializer.ReadObject(stream);
+                var stream = await response.Content.ReadAsStreamAsync();
+                var serializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(HomeInsuranceResponseData));
+                this.responseData = (HomeInsuranceResponseData)serializer.ReadObject(stream);
+            }
+            catch (Exception)
+            {
+                this.responseData = null;
+                UpdateEstimate("Price request failed.");
+                return;
+            }
 
             float price = 0;
-            float.TryParse(this.responseData.price.price, out price);
+            float.TryParse(this.responseData.price.price, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out price);
             Game.discountedPrice = price - (price * Game.discount);
 
             UpdateEstimate("Address: " + this.responseData.address + " " + this.responseData.postalCode

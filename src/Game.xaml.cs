@@ -45,7 +45,7 @@ namespace MelteDex
             };
 
             Random gen = new Random();
-            int Y_Value = gen.Next(0, 4);
+            int Y_Value = gen.Next(0, 5);
             int[] discountLoto = new Int32[9];
 
             for (int x_value = 0; x_value<9; x_value++)
@@ -173,7 +173,7 @@ namespace MelteDex
                 Skip.Visibility = Visibility.Collapsed;
                 var dialog = new MessageDialog("You won a " + getDiscountValue(discountLoto) + "% discount!", "Congratulations!");
                 dialog.Commands.Add(new UICommand("OK", (command) => { }));
-                dialog.DefaultCommandIndex = 1;
+                dialog.DefaultCommandIndex = 0;
                 await dialog.ShowAsync();
                 // The counter is reset only after the dialog closes. The tiles keep their revealed
                 // text, so nine more clicks show the dialog again.

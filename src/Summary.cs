@@ -14,8 +14,8 @@ namespace MelteDex
     public sealed partial class Summary : Page
     {
         private HttpClient client;
-        private string url = Environment.GetEnvironmentVariable("MELTEDEX_APPLICATIONS_URL") ?? "http://203.0.113.10/sellertool/applications";
-        private string userpass = "USERNAME:PASSWORD";
+        private string url = Environment.GetEnvironmentVariable("MELTEDEX_APPLICATIONS_URL") ?? "https://203.0.113.10/sellertool/applications";
+        private string userpass = Environment.GetEnvironmentVariable("MELTEDEX_APPLICATIONS_USERPASS") ?? "USERNAME:PASSWORD";
         private DataSummary data;
         
         public Summary()
@@ -56,7 +56,7 @@ namespace MelteDex
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", auth);
         }
 
-        public async void SendApplication(DataSummary data)
+        public async System.Threading.Tasks.Task SendApplication(DataSummary data)
         {
             DataContractJsonSerializer dataJsonSer = new DataContractJsonSerializer(typeof(DataSummary));
 
@@ -68,6 +68,7 @@ namespace MelteDex
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             HttpResponseMessage resposneMessage = await client.PostAsync(this.url, new StringContent(jsonContent, Encoding.UTF8, "application/json"));
+            resposneMessage.EnsureSuccessStatusCode();
 
             Stream stream = await resposneMessage.Content.ReadAsStreamAsync();
 
@@ -91,7 +92,17 @@ namespace MelteDex
             UICommandInvokedHandler handler = null;
             if (data != null)
             {
-                SendApplication(data);
+                try
+                {
+                    await SendApplication(data);
+                }
+                catch (Exception)
+                {
+                    var failed = new MessageDialog("Your application could not be sent. Please try again.", "Sending Failed");
+                    failed.Commands.Add(new UICommand("OK", (command) => { }));
+                    await failed.ShowAsync();
+                    return;
+                }
                 Frame.Navigate(typeof(MainPage), null);
 
                 var message = new MessageDialog("Your Application is Successful!", "Thank You!");
@@ -101,7 +112,7 @@ namespace MelteDex
                     Frame.Navigate(typeof(MainPage), null);
                 }));
 
-                message.DefaultCommandIndex = 1;
+                message.DefaultCommandIndex = 0;
                 await message.ShowAsync();
 
             }

@@ -15,6 +15,7 @@ namespace MelteDex.Tests
     {
         private static readonly SellerToolServer Server;
         private static readonly string BuildYear = (DateTime.Today.Year - 25).ToString();
+        private static string PricesUrl, ApplicationsUrl;
 
         static SellerToolJobTests()
         {
@@ -22,8 +23,10 @@ namespace MelteDex.Tests
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Environment.SetEnvironmentVariable("MELTEDEX_PRICES_URL", "http://127.0.0.1:" + port + "/sellertool/prices/");
-            Environment.SetEnvironmentVariable("MELTEDEX_APPLICATIONS_URL", "http://127.0.0.1:" + port + "/sellertool/applications");
+            PricesUrl = "http://127.0.0.1:" + port + "/sellertool/prices/";
+            ApplicationsUrl = "http://127.0.0.1:" + port + "/sellertool/applications";
+            Environment.SetEnvironmentVariable("MELTEDEX_PRICES_URL", PricesUrl);
+            Environment.SetEnvironmentVariable("MELTEDEX_APPLICATIONS_URL", ApplicationsUrl);
             Server = new SellerToolServer("127.0.0.1", port);
         }
 
@@ -40,6 +43,11 @@ namespace MelteDex.Tests
         [Fact]
         public void PriceInEuroIsEstimatedWithTheGamesDiscount()
         {
+            Environment.SetEnvironmentVariable("MELTEDEX_PRICES_URL", "http://127.0.0.1:1/sellertool/prices/");
+            string unreachable = Priced();
+            Environment.SetEnvironmentVariable("MELTEDEX_PRICES_URL", PricesUrl);
+            Assert.Contains("TextBlock Estimate = Price request failed.", unreachable);
+            Assert.Contains("Estimate = Check input fields.", Run("click Submit"));
             string estimate = Priced();
             Assert.NotEqual(0f, Game.discount);
             Assert.Contains("TextBlock Estimate = Address: Main street 1 00100\n      Area: 100 m2\n      Build year: " + BuildYear
@@ -64,8 +72,15 @@ namespace MelteDex.Tests
         public void SubmitSendsTheApplicationAndThanksOnTheMainPage()
         {
             Priced();
-            Run("click Submit", "type FirstName Jane", "type LastName Doe", "click Submit");
-            string back = Run("click Back");
+            Run("click Submit", "type FirstName Jane", "type LastName Doe");
+            int sentBefore = Server.Applications.Count;
+            Environment.SetEnvironmentVariable("MELTEDEX_APPLICATIONS_URL", "http://127.0.0.1:1/sellertool/applications");
+            string failed = Run("click Submit", "click Submit");
+            Environment.SetEnvironmentVariable("MELTEDEX_APPLICATIONS_URL", ApplicationsUrl);
+            Assert.StartsWith("MelteDex.Summary ", failed);
+            Assert.Contains("Dialog \"Sending Failed\": Your application could not be sent. Please try again. [OK]", failed);
+            Assert.Equal(sentBefore, Server.Applications.Count);
+            string back = Run("click OK", "click Back");
             Assert.Contains("TextBox FirstName = Jane", back);
             Assert.Contains("TextBox LastName = Doe", back);
             string thanks = Run("date ValidTo 2027-12-31", "click Submit", "click Submit");
