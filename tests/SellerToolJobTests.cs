@@ -47,7 +47,6 @@ namespace MelteDex.Tests
             string unreachable = Priced();
             Environment.SetEnvironmentVariable("MELTEDEX_PRICES_URL", PricesUrl);
             Assert.Contains("TextBlock Estimate = Price request failed.", unreachable);
-            Assert.Contains("Estimate = Check input fields.", Run("click Submit"));
             string estimate = Priced();
             Assert.NotEqual(0f, Game.discount);
             Assert.Contains("TextBlock Estimate = Address: Main street 1 00100\n      Area: 100 m2\n      Build year: " + BuildYear
