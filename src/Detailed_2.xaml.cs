@@ -27,10 +27,10 @@ namespace MelteDex
         {
             if (Frame.BackStack.Count > 0)
             {
-                var test = Frame.BackStack[Frame.BackStackDepth - 1];
-                string test2 = test.SourcePageType.Name;
+                var previousPage = Frame.BackStack[Frame.BackStackDepth - 1];
+                string previousPageName = previousPage.SourcePageType.Name;
 
-                if (test2 == "Detailed_3" && ((object)e.Parameter != null))
+                if (previousPageName == "Detailed_3" && e.Parameter != null)
                 {
                     responseData = e.Parameter as HomeInsuranceResponseData;
 
@@ -92,14 +92,14 @@ namespace MelteDex
         private void Refresh_Click(object sender, RoutedEventArgs e)
         {
             var button = sender as Button;
-            string coin = button.Name;
+            string currency = button.Name;
             string houseType = ((HouseType.SelectedItem as ComboBoxItem).Content).ToString();
             string area = Area.Text;
             string address = Address.Text;
-            string post = PostalCode.Text;
+            string postalCode = PostalCode.Text;
             string year = Year.Text;
             string stDate = startDate.Date.ToString("dd.MM.yyyy");
-            var data = new HomeInsuranceData(houseType, area, address, post, year, stDate, null, coin);
+            var data = new HomeInsuranceData(houseType, area, address, postalCode, year, stDate, null, currency);
 
             if (IsAllInputValid(data))
             {
@@ -152,16 +152,16 @@ namespace MelteDex
         
         public async void GetPrice(HomeInsuranceData data)
         {
-            var noteSerializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(HomeInsuranceData));
-            var noteStream = new System.IO.MemoryStream();
-            noteSerializer.WriteObject(noteStream, data);
-            noteStream.Position = 0;
-            var reader = new System.IO.StreamReader(noteStream);
-            string noteString = reader.ReadToEnd();
+            var requestSerializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(HomeInsuranceData));
+            var requestStream = new System.IO.MemoryStream();
+            requestSerializer.WriteObject(requestStream, data);
+            requestStream.Position = 0;
+            var reader = new System.IO.StreamReader(requestStream);
+            string requestJson = reader.ReadToEnd();
             client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
             try
             {
-                HttpResponseMessage response = await client.PostAsync(url, new StringContent(noteString, Encoding.UTF8, "application/json"));
+                HttpResponseMessage response = await client.PostAsync(url, new StringContent(requestJson, Encoding.UTF8, "application/json"));
                 response.EnsureSuccessStatusCode();
 
                 var stream = await response.Content.ReadAsStreamAsync();
