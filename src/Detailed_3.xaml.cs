@@ -15,7 +15,7 @@ namespace MelteDex
         /// Defaults to YEAR when no radio button is checked; the button name doubles as the stored
         /// value.
         /// </summary>
-        private string bPText = "YEAR";
+        private string billingPeriod = "YEAR";
 
         public Detailed_3()
         {
@@ -34,11 +34,11 @@ namespace MelteDex
                 // The last back-stack entry is the page we came from; its type name decides how
                 // the parameter is read.
                 Windows.UI.Xaml.Navigation.PageStackEntry previousPage = this.Frame.BackStack[this.Frame.BackStackDepth - 1];
-                var debugMessage = previousPage.SourcePageType.Name;
+                var previousPageName = previousPage.SourcePageType.Name;
 
                 if (e.Parameter != null)
                 {
-                    if (debugMessage == "Detailed_2")
+                    if (previousPageName == "Detailed_2")
                     {
                         // From Detailed_2 the parameter is the pricing data alone; the names stay
                         // empty.
@@ -47,7 +47,7 @@ namespace MelteDex
                         PostalCode.Text = data.postalCode;
                         this.summary.pricingParameters = data;
                     }
-                    else if (debugMessage == "Summary")
+                    else if (previousPageName == "Summary")
                     {
                         // Returning from Summary brings the whole DataSummary back, so the entered
                         // names are restored.
@@ -106,8 +106,8 @@ namespace MelteDex
             this.summary.validTo = ValidTo.Date.ToString("dd.MM.yyyy");
             // The billing period is written both into the nested price and into the pricing data
             // itself.
-            this.summary.pricingParameters.price.billingPeriod = bPText;
-            this.summary.pricingParameters.billingPeriod = bPText;
+            this.summary.pricingParameters.price.billingPeriod = billingPeriod;
+            this.summary.pricingParameters.billingPeriod = billingPeriod;
             if(IsAllInputValid(this.summary))
             {
                 this.Frame.Navigate(typeof(Summary), this.summary);
@@ -141,7 +141,7 @@ namespace MelteDex
         {
             var myRadioButton = sender as RadioButton;
 
-            this.bPText = myRadioButton.Name;
+            this.billingPeriod = myRadioButton.Name;
         }
     }
 }
