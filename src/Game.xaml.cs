@@ -36,7 +36,7 @@ namespace MelteDex
         /// </summary>
         public static Int32[] getdiscount()
         {
-            Int32[,] twoD = new Int32[5, 9] 
+            Int32[,] discountTable = new Int32[5, 9] 
                 {   { 1, 2, 2, 2, 5, 6, 7, 8,8}, 
                     { 5, 6, 8, 8, 8, 1, 2, 3, 0 },
                     { 1, 1, 1, 2, 3, 5, 6, 7, 8 },
@@ -45,14 +45,13 @@ namespace MelteDex
             };
 
             Random gen = new Random();
-            int Y_Value = gen.Next(0, 5);
+            int row = gen.Next(0, 5);
             int[] discountLoto = new Int32[9];
 
-            for (int x_value = 0; x_value<9; x_value++)
+            for (int column = 0; column<9; column++)
             {
 
-                    int discountValue = twoD[Y_Value, x_value];
-                    discountLoto[x_value] = discountValue;
+                    discountLoto[column] = discountTable[row, column];
             }
             return discountLoto;
         }
@@ -65,32 +64,32 @@ namespace MelteDex
         /// </summary>
         public int getDiscountValue(int[] discountLottery)
         {
-            int MaxCount = 1;
-            int number;
-            int finalNumber = discountLottery[0];
-            int nonequalNumber  = 0;
+            int maxCount = 1;
+            int count;
+            int mostFrequent = discountLottery[0];
+            int candidate  = 0;
 
             for (int i = 0; i < discountLottery.Length-1; i++)
             {
               
-                    nonequalNumber =  discountLottery[i];
-                    number = 0;
+                    candidate =  discountLottery[i];
+                    count = 0;
                     
                     for (int j = 1; j < discountLottery.Length; j++)
                     {
-                        if (nonequalNumber == discountLottery[j])
+                        if (candidate == discountLottery[j])
                         {
-                            number++;
+                            count++;
                         }
                     }
 
-                    if (number>MaxCount)
+                    if (count>maxCount)
                     {
-                        finalNumber = nonequalNumber;
-                        MaxCount = number;
+                        mostFrequent = candidate;
+                        maxCount = count;
                     }
             }
-            return finalNumber;
+            return mostFrequent;
          
         }
 
