@@ -15,16 +15,15 @@ namespace MelteDex
 
         private async void Cancel_Click(object sender, RoutedEventArgs e)
         {
-            UICommandInvokedHandler handler = null;
             var message = new MessageDialog("Are you Want to Continue?", "Confirmation Message");
 
 
-            message.Commands.Add(new UICommand("Yes", handler = (command) =>
+            message.Commands.Add(new UICommand("Yes", (command) =>
             {
                 Frame.Navigate(typeof(MainPage), null);
             }));
 
-            message.Commands.Add(new UICommand("No", handler = (command) =>
+            message.Commands.Add(new UICommand("No", (command) =>
             {
             }));
             message.DefaultCommandIndex = 1;

@@ -43,9 +43,7 @@ namespace MelteDex
                 "\n\nInsurance start date: " + d.pricingParameters.insuranceStartDate + 
                 "\nInsurance valid to: " + d.validTo;
 
-            string total = result1 + result2;
-
-            return total;
+            return result1 + result2;
         }
 
 
@@ -67,14 +65,14 @@ namespace MelteDex
             string jsonContent = streamReader.ReadToEnd();
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            HttpResponseMessage resposneMessage = await client.PostAsync(this.url, new StringContent(jsonContent, Encoding.UTF8, "application/json"));
-            resposneMessage.EnsureSuccessStatusCode();
+            HttpResponseMessage responseMessage = await client.PostAsync(this.url, new StringContent(jsonContent, Encoding.UTF8, "application/json"));
+            responseMessage.EnsureSuccessStatusCode();
 
-            Stream stream = await resposneMessage.Content.ReadAsStreamAsync();
+            Stream stream = await responseMessage.Content.ReadAsStreamAsync();
 
             DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(ApplicationId));
             // Deserialize the data.
-            ApplicationId Application = (ApplicationId)ser.ReadObject(stream);
+            ser.ReadObject(stream);
         }
 
         private void Back_Click(object sender, RoutedEventArgs e)
@@ -89,7 +87,6 @@ namespace MelteDex
 
         private async void Submit_Click(object sender, RoutedEventArgs e)
         {
-            UICommandInvokedHandler handler = null;
             if (data != null)
             {
                 try
@@ -107,7 +104,7 @@ namespace MelteDex
 
                 var message = new MessageDialog("Your Application is Successful!", "Thank You!");
 
-                message.Commands.Add(new UICommand("OK", handler = (command) =>
+                message.Commands.Add(new UICommand("OK", (command) =>
                 {
                     Frame.Navigate(typeof(MainPage), null);
                 }));
