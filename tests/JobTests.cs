@@ -9,7 +9,7 @@ using Xunit;
 namespace MelteDex.Tests
 {
     /// <summary>
-    /// Jobs 1 to 5, driven through the host's text commands as the start command runs them.
+    /// Start, main page, quick form, discount game and insurance type, driven through the host's text commands as the start command runs them.
     /// </summary>
     public class JobTests
     {

@@ -9,7 +9,7 @@ using static MelteDex.Tests.JobTests;
 namespace MelteDex.Tests
 {
     /// <summary>
-    /// Jobs 6 to 8, with the seller-tool stand-in on a free loopback port and the app's settings pointing at it.
+    /// Price form, customer details and summary, with the seller-tool stand-in on a free loopback port and the app's settings pointing at it.
     /// </summary>
     public class SellerToolJobTests
     {
